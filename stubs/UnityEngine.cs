@@ -3,8 +3,8 @@ using System.Reflection;
 
 namespace UnityEngine;
 
-public class HeaderAttribute(string header) : Attribute {
-    public string header = header;
+public class HeaderAttribute : Attribute {
+    public HeaderAttribute(string header) { }
 }
 
 public enum KeyCode { Escape }
