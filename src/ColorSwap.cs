@@ -24,11 +24,11 @@ public class ColorSwap : MonoBehaviour {
         }
     }
 
-    void SwapColors(float index) {
+    void SwapColors(float direction) {
         tempColor = SR.color;
         // invert flips which stick direction fades in; with swapDec 0.25, pushing up raises alpha
         // by 0.25 per swap.
-        tempColor.a += index * swapDec * invert;
+        tempColor.a += direction * swapDec * invert;
         tempColor.a = Mathf.Clamp(tempColor.a, 0, 1);
         SR.color = tempColor;
         // Restarting the cooldown limits swaps to one per swapCD seconds while the stick is held.
